@@ -21,7 +21,8 @@ body.Ground.value = 1 << groundLayer;
 SimpleBounce bounce = Spawn(-3, 2).AddComponent<SimpleBounce>();
 Spawn(0, 0).AddComponent<FPS>().Color = Color.yellow;
 
-Post[] posts = { Spawn(-6, 0).AddComponent<Post>(), Spawn(-5, 0).AddComponent<Post>(), Spawn(-4, 0).AddComponent<Post>() };
+Post[] posts = { Spawn(-6, 0).AddComponent<Post>(), Spawn(-5, 0).AddComponent<Post>(),
+                  Spawn(-4, 0).AddComponent<Post>() };
 posts[0].Link = posts[1];
 posts[1].Link = posts[2];
 Console.Write("posts");
