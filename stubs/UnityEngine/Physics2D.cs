@@ -60,12 +60,16 @@ namespace UnityEngine
             {
                 float x = own.Overlap(other, 0), y = own.Overlap(other, 1);
                 Bounds a = own.bounds, b = other.bounds;
-                if (x > 0 && y > 0 && x < y)
+                if (x <= 0 || y <= 0)
+                {
+                    continue;
+                }
+                if (x < y)
                 {
                     float reach = a.extents.x + b.extents.x;
                     transform.position.x = b.center.x + (a.center.x < b.center.x ? -reach : reach);
                 }
-                else if (x > 0 && y > 0)
+                else
                 {
                     float reach = a.extents.y + b.extents.y;
                     transform.position.y = b.center.y + (a.center.y < b.center.y ? -reach : reach);
