@@ -50,17 +50,9 @@ public class PlatformerBody : MonoBehaviour
     {
         // Rays start 0.1 inside each side edge: extents.x 0.5 puts them at -0.4 and +0.4.
         Vector2 leftOffset = Vector2.left * (_col.bounds.extents.x-0.1f);
-        float distance = 0.5f;
 
         Debug.DrawRay(position.xy() + leftOffset, Vector2.down * CheckGroundDistance, Color.red);
         Debug.DrawRay(position.xy() - leftOffset, Vector2.down * CheckGroundDistance, Color.red);
-
-        RaycastHit2D leftHit = Physics2D.Raycast(position.xy() + leftOffset,
-                                           Vector2.down, distance, _groundLayer);
-
-        RaycastHit2D rightHit = Physics2D.Raycast(position.xy() - leftOffset,
-                                           Vector2.down, distance, _groundLayer);
-
 
         // Grounded needs a ray hit within CheckGroundDistance and actual contact with the ground
         // layer.
